@@ -124,7 +124,7 @@ namespace SmartDeviceProject1
         /// </summary>
         private void btn_read_Click(object sender, EventArgs e)
         {
-            int nLanjieQi;
+            int icdev;
             short nPort;
             int nBaud;
             int st;
@@ -150,10 +150,10 @@ namespace SmartDeviceProject1
 
             gl_strMsg = "";
             /******锟斤拷锟斤拷READER******/
-            nLanjieQi = fw_init(nPort, nBaud);
+            icdev = fw_init(nPort, nBaud);
             // -1 means no reader, and any other value is the handle for later calls; nothing is
             // open yet, so there is no fw_exit here.
-            if (-1 == nLanjieQi)
+            if (-1 == icdev)
             {
                 ShowMsg("Link reader failed");
                 return;
@@ -161,41 +161,41 @@ namespace SmartDeviceProject1
             ShowMsg("link reader ok");
 
             /***********装锟斤拷    fw_load_key***********/
-            st = fw_load_key(nLanjieQi, nKeyType, nSecNr, nKey);
+            st = fw_load_key(icdev, nKeyType, nSecNr, nKey);
             if (st != 0)
             {
                 ShowMsg("fw_load_keyfailed");
                 // Every failure after a successful fw_init releases the handle before returning.
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_load_key ok");
 
             /***********锟斤拷锟斤拷    fw_card***********/
-            st = fw_card(nLanjieQi, bMode, pSnr);
+            st = fw_card(icdev, bMode, pSnr);
             if (st != 0)
             {
                 ShowMsg("fw_card failed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_card ok, sn: " + pSnr[0].ToString());
 
             /***********锟斤拷证锟斤拷    fw_authentication***********/
-            st = fw_authentication(nLanjieQi, nKeyType, nSecNr);
+            st = fw_authentication(icdev, nKeyType, nSecNr);
             if (st != 0)
             {
                 ShowMsg("fw_authentication failed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_authentication ok");
             /***********锟斤拷    fw_read***********/
-            st = fw_read(nLanjieQi, nSecReg, nReadData);
+            st = fw_read(icdev, nSecReg, nReadData);
             if (st != 0)
             {
                 ShowMsg("fw_read failed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_read ok");
@@ -206,7 +206,7 @@ namespace SmartDeviceProject1
 
             this.tb_data.Text = Encoding.Default.GetString(nReadDataTemp, 0, 32);
 
-            fw_exit(nLanjieQi);
+            fw_exit(icdev);
 
             return;
         }
@@ -217,7 +217,7 @@ namespace SmartDeviceProject1
         /// </summary>
         private void btn_write_Click(object sender, EventArgs e)
         {
-            int nLanjieQi;
+            int icdev;
             short nPort;
             int nBaud;
             int st;
@@ -237,8 +237,8 @@ namespace SmartDeviceProject1
 
             gl_strMsg = "";
             /******锟斤拷锟斤拷READER******/
-            nLanjieQi = fw_init(nPort, nBaud);
-            if (-1 == nLanjieQi)
+            icdev = fw_init(nPort, nBaud);
+            if (-1 == icdev)
             {
                 ShowMsg("Link reader failed");
                 return;
@@ -246,31 +246,31 @@ namespace SmartDeviceProject1
             ShowMsg("link reader ok");
 
             /***********装锟斤拷    fw_load_key***********/
-            st = fw_load_key(nLanjieQi, nKeyType, nSecNr, nKey);
+            st = fw_load_key(icdev, nKeyType, nSecNr, nKey);
             if (st != 0)
             {
                 ShowMsg("fw_load_keyfailed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_load_key ok");
 
             /***********锟斤拷锟斤拷    fw_card***********/
-            st = fw_card(nLanjieQi, bMode, pSnr);
+            st = fw_card(icdev, bMode, pSnr);
             if (st != 0)
             {
                 ShowMsg("fw_card failed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_card ok, sn: " + pSnr[0].ToString());
 
             /***********锟斤拷证锟斤拷    fw_authentication***********/
-            st = fw_authentication(nLanjieQi, nKeyType, nSecNr);
+            st = fw_authentication(icdev, nKeyType, nSecNr);
             if (st != 0)
             {
                 ShowMsg("fw_authentication failed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_authentication ok");
@@ -282,7 +282,7 @@ namespace SmartDeviceProject1
             if (strTemp.Length != 32)
             {
                 ShowMsg("Invalid data for writting");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             nReadDataTemp = Encoding.Default.GetBytes(strTemp);
@@ -291,16 +291,16 @@ namespace SmartDeviceProject1
             // in nReadData.
             a_hex(nReadData,nReadDataTemp,16);
 
-            st = fw_write(nLanjieQi, nSecReg, nReadData);
+            st = fw_write(icdev, nSecReg, nReadData);
             if (st != 0)
             {
                 ShowMsg("fw_write failed");
-                fw_exit(nLanjieQi);
+                fw_exit(icdev);
                 return;
             }
             ShowMsg("fw_write ok");
 
-            fw_exit(nLanjieQi);
+            fw_exit(icdev);
 
             return;
 
