@@ -130,7 +130,7 @@ namespace SmartDeviceProject1
             int st;
             byte nKeyType = 0;
             byte bMode = 1;
-            byte nSecReg, nSecNr;
+            byte nBlock, nSecNr;
             // Six 0xFF bytes are loaded as key type 0, and fw_authentication must use the same
             // type and sector.
             byte[] nKey = { 255, 255, 255, 255, 255, 255 };
@@ -142,10 +142,10 @@ namespace SmartDeviceProject1
 
             nPort = (short)getCurPort();
             nBaud = getCurBaud();
-            nSecReg = (byte)getCurBlock();
+            nBlock = (byte)getCurBlock();
             // There are four blocks per sector, e.g. block 9 gives sector 2 and block 63 gives
             // sector 15.
-            nSecNr = (byte)(nSecReg / 4);
+            nSecNr = (byte)(nBlock / 4);
 
 
             gl_strMsg = "";
@@ -191,7 +191,7 @@ namespace SmartDeviceProject1
             }
             ShowMsg("fw_authentication ok");
             /***********锟斤拷    fw_read***********/
-            st = fw_read(icdev, nSecReg, nReadData);
+            st = fw_read(icdev, nBlock, nReadData);
             if (st != 0)
             {
                 ShowMsg("fw_read failed");
@@ -223,7 +223,7 @@ namespace SmartDeviceProject1
             int st;
             byte nKeyType = 0;
             byte bMode = 1;
-            byte nSecReg, nSecNr;
+            byte nBlock, nSecNr;
             byte[] nKey = { 255, 255, 255, 255, 255, 255 };
             ulong[] pSnr = new ulong[2];
             byte[] nReadData = new byte[128];
@@ -231,8 +231,8 @@ namespace SmartDeviceProject1
 
             nPort = (short)getCurPort();
             nBaud = getCurBaud();
-            nSecReg = (byte)getCurBlock();
-            nSecNr = (byte)(nSecReg / 4);
+            nBlock = (byte)getCurBlock();
+            nSecNr = (byte)(nBlock / 4);
 
 
             gl_strMsg = "";
@@ -291,7 +291,7 @@ namespace SmartDeviceProject1
             // in nReadData.
             a_hex(nReadData,nReadDataTemp,16);
 
-            st = fw_write(icdev, nSecReg, nReadData);
+            st = fw_write(icdev, nBlock, nReadData);
             if (st != 0)
             {
                 ShowMsg("fw_write failed");
