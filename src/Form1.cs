@@ -226,8 +226,8 @@ namespace SmartDeviceProject1
             byte nBlock, nSecNr;
             byte[] nKey = { 255, 255, 255, 255, 255, 255 };
             ulong[] pSnr = new ulong[2];
-            byte[] nReadData = new byte[128];
-            byte[] nReadDataTemp = new byte[128];
+            byte[] nWriteData = new byte[128];
+            byte[] nWriteDataTemp = new byte[128];
 
             nPort = (short)getCurPort();
             nBaud = getCurBaud();
@@ -285,13 +285,13 @@ namespace SmartDeviceProject1
                 fw_exit(icdev);
                 return;
             }
-            nReadDataTemp = Encoding.Default.GetBytes(strTemp);
+            nWriteDataTemp = Encoding.Default.GetBytes(strTemp);
 
             // 32 characters in and a length of 16 pair two text characters with each byte placed
-            // in nReadData.
-            a_hex(nReadData,nReadDataTemp,16);
+            // in nWriteData.
+            a_hex(nWriteData,nWriteDataTemp,16);
 
-            st = fw_write(icdev, nBlock, nReadData);
+            st = fw_write(icdev, nBlock, nWriteData);
             if (st != 0)
             {
                 ShowMsg("fw_write failed");
