@@ -276,7 +276,7 @@ namespace SmartDeviceProject1
             ShowMsg("fw_authentication ok");
 
             /***********写      fw_write***********/
-            string strTemp = this.tb_data.Text.ToString();
+            string strTemp = this.tb_data.Text;
             // This is checked only after authentication, so the reader is open and must be
             // released on this path as well.
             if (strTemp.Length != 32)
